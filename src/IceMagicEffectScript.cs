@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class IceMagicEffectScript : MonoBehaviour
+{
+    public static bool magicStarted = false;
+    private MagicSystem magicSystem;
+
+    private SpriteRenderer spriteRendererComponent;
+    private SpriteRenderer spriteRendererComponent2;
+
+    private AudioSource audioSourceComponent;
+
+    // Use this for initialization
+    void Start()
+    {
+        magicSystem = FindObjectOfType<MagicSystem>();
+        spriteRendererComponent = GetComponent<SpriteRenderer>();
+        spriteRendererComponent2 = GetComponentInChildren<SpriteRenderer>();
+
+        audioSourceComponent = GetComponent<AudioSource>();
+
+        spriteRendererComponent.enabled = false;
+        spriteRendererComponent2.enabled = false;
+        magicStarted = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (magicSystem.GetActiveCurMagic() == MagicSystem.MagicsEnum.Ice
+            && magicSystem.curIceMagicReloadAmount < 1f)
+            magicStarted = true;
+
+        if (magicStarted && magicSystem.curIceMagicReloadAmount < 1f)
+        {
+            if (!spriteRendererComponent.enabled)
+            {
+                spriteRendererComponent.enabled = true;
+                spriteRendererComponent2.enabled = true;
+
+                if (!PlayerPrefsManager.GetSFXIsMute() && audioSourceComponent != null)
+                    audioSourceComponent.Play();
+            }
+
+            spriteRendererComponent2.color = spriteRendererComponent.color = new Color(spriteRendererComponent.color.r, spriteRendererComponent.color.g, spriteRendererComponent.color.b, 1 - magicSystem.curIceMagicReloadAmount);
+        }
+        else if (magicSystem.curIceMagicReloadAmount >= 1f)
+        {
+            spriteRendererComponent.enabled = false;
+            spriteRendererComponent2.enabled = false;
+            magicStarted = false;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PuzzleFullSpriteScript : MonoBehaviour
+{
+	void OnMouseDown()
+	{
+		gameObject.SetActive(false);
+	}
+}
