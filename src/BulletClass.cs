@@ -10,7 +10,7 @@ public class BulletClass : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Invoke ("DestroyBulletGameObject", 5);
+		Invoke ("OnDestroyBulletGameObjectWithDeadTime", 5);
 		lastPosition = transform.position;
 
 		VirtualStart ();
