@@ -55,8 +55,7 @@ public class LastLevelBombScript : MonoBehaviour
     {
         spriteRendererComponent = GetComponent<SpriteRenderer>();
         audioSourceComponent = GetComponent<AudioSource>();
-        // Checks the background music setting, not the SFX one.
-        if (!PlayerPrefsManager.GetBackgroundMuicIsMute())
+        if (!PlayerPrefsManager.GetSFXIsMute())
         {
             audioSourceComponent.Play();
         }
