@@ -90,6 +90,17 @@ public class MoftiScript : MonoBehaviour
 
     public void HitToBullet()
     {
+        if (!hitToElectricMagic)
+        {
+            curHealth--;
+            healthBar.transform.localScale = new Vector3(healthBarMaxScale / maxHealth * curHealth, healthBar.transform.localScale.y, 1f);
+
+            if (curHealth <= 0 && scoreManager.canKillMofti)
+            {
+                DestroyTarget();
+                StartCoroutine(Kill(0));
+            }
+        }
     }
 
     public void DestroyTarget()
@@ -100,6 +111,18 @@ public class MoftiScript : MonoBehaviour
 
     public void OnMouseDown()
     {
+        if (!GameManagerScript.gameIsPause)
+        {
+            if (!isTargeted)
+            {
+                curTarget = Instantiate(targetGameObject, transform.position, transform.rotation);
+                curTarget.transform.SetParent(transform);
+                isTargeted = true;
+            }
+
+            GameManagerScript.targetGameObject = curTarget;
+            GameManagerScript.playerScript.SetShouldShoot(true);
+        }
     }
 
     public void HitToElectricMagic()
