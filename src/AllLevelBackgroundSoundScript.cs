@@ -60,7 +60,7 @@ public class AllLevelBackgroundSoundScript : MonoBehaviour
         {
             if (GameManagerScript.gameIsPause && audioSourceComponent.volume != 0.2f)
                 audioSourceComponent.volume = 0.2f;
-            else if (!GameManagerScript.gameIsPause && audioSourceComponent.volume != 0.8f)
+            else if (!GameManagerScript.gameIsPause && audioSourceComponent.volume != 0.8f && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "LoadingLevel")
                 audioSourceComponent.volume = 0.8f;
 
             if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "FirstMenuLevel"
