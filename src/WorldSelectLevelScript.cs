@@ -85,7 +85,7 @@ public class WorldSelectLevelScript : MonoBehaviour {
 				} else {
 					worldSelectButtons[5].image.color = new Color(0.2f,0.2f,0.2f);
 					worldSelectButtons[5].transform.GetChild(0).gameObject.SetActive(true);
-					worldSelectButtons[5].onClick.AddListener (delegate{if (!PlayerPrefsManager.GetSFXIsMute()) {worldSelectButtons[4].GetComponent<AudioSource>().Play ();}});
+					worldSelectButtons[5].onClick.AddListener (delegate{if (!PlayerPrefsManager.GetSFXIsMute()) {worldSelectButtons[5].GetComponent<AudioSource>().Play ();}});
 				}
 				break;
 			}
