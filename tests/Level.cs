@@ -1,5 +1,6 @@
 // The host's part for a level scene, Level{w}-{l}: the parts GameManagerScript finds, created with the real scripts.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -94,7 +95,7 @@ public class Level : SceneTest
 
         obelisk = Make<ObeliskScript>("Obelisk", typeof(BoxCollider2D), typeof(AudioSource));
         obelisk.tag = "Obelisk";
-        obelisk.transform.position = new Vector3(8f, 0f);
+        obelisk.transform.position = new Vector3(8f, -2f);
         obelisk.scoreManager = score;
         obelisk.obeliskSpriteGameObject.AddComponent<SpriteRenderer>();
         obelisk.bluredObeliskSpriteGameObject.AddComponent<SpriteRenderer>();
@@ -107,6 +108,31 @@ public class Level : SceneTest
         evil = Make<EvilScript>("Evil");
         gameManager = Make<GameManagerScript>("GameManager");
         gameManager.coinUIPlaceTransform.position = new Vector3(0f, 10f);
+        Frame();
+    }
+
+    // The two puzzle parts hidden on the obelisk level, their sounds and the HUD counter.
+    public PuzzlePartScript[] PuzzleParts()
+    {
+        new GameObject("PuzzlePartAudioSources").AddComponent<AudioSource>().gameObject.AddComponent<AudioSource>();
+        Make<PuzzleFindedInUIPartScript>("PuzzleCounter", typeof(UnityEngine.UI.Image));
+        return new[] { 1, 2 }.Select(part =>
+        {
+            PuzzlePartScript puzzlePart = Make<PuzzlePartScript>("PuzzlePart" + part, typeof(SpriteRenderer));
+            puzzlePart.isInGame = true;
+            puzzlePart.worldNumber = PlayerPrefsManager.GetCurWorldSelectedInMenu();
+            puzzlePart.levelNumber = PlayerPrefsManager.GetCurLevelSelectedInMenu();
+            puzzlePart.partNumber = part;
+            return puzzlePart;
+        }).ToArray();
+    }
+
+    // Back from the obelisk as the clips' events would: the jump out, the zoom out and the jump in.
+    public void BackToMainLevel()
+    {
+        player.IsOutOfLevel();
+        forwardGround.SendZoomOutComplateMessage();
+        player.JumpInComplate();
         Frame();
     }
 
