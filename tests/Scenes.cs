@@ -41,7 +41,7 @@ public abstract class SceneTest
     static object Placeholder(Type type, string name)
     {
         if (type == typeof(GameObject))
-            return name.EndsWith("Prefab") ? Host.Prefab(name) : Hidden(new GameObject(name));
+            return name.Contains("Prefab") ? Host.Prefab(name) : Hidden(new GameObject(name));
         if (type == typeof(Sprite))
             return new Sprite(name);
         if (type == typeof(AudioClip))
