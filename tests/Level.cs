@@ -77,15 +77,7 @@ public class Level : SceneTest
         player.bubbleGameObject.AddComponent<BubbleMagicScript>();
         player.bubbleGameObject.tag = "PlayerBubble";
 
-        dialog = Make<ScoreDialogScript>("ScoreDialog", typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
-        dialog.innerPanelGameObject = WithChild("ScoreDialogPanel", typeof(Image));
-        dialog.innerPanelGameObject.SetActive(false);
-        foreach (Button button in new[] { dialog.nextButton, dialog.retryButton, dialog.menuButton, dialog.closeDialogButton })
-            button.transform.SetParent(dialog.innerPanelGameObject.transform);
-        dialog.closeDialogButton.name = "CloseButton";
-        question = Make<YesOrNoDialogManagerScript>("YesOrNoDialog");
-        question.yesButton.transform.SetParent(question.innerPanelGameObject.transform);
-        question.noButton.transform.SetParent(question.innerPanelGameObject.transform);
+        (dialog, question) = Dialogs();
         tutorial = Make<TutorialManager>("Tutorial");
         InformationZoomPanelScript zoom = Make<InformationZoomPanelScript>("ZoomPanel");
         heroInformation = Make<GoodCharacterInformationDialogScript>("HeroInformation");

@@ -98,6 +98,21 @@ public abstract class SceneTest
         return clickSound;
     }
 
+    // The score dialog and the yes-or-no question, with their buttons on their panels.
+    public static (ScoreDialogScript, YesOrNoDialogManagerScript) Dialogs()
+    {
+        ScoreDialogScript dialog = Make<ScoreDialogScript>("ScoreDialog", typeof(AudioSource), typeof(AudioSource), typeof(AudioSource));
+        dialog.innerPanelGameObject = WithChild("ScoreDialogPanel", typeof(Image));
+        dialog.innerPanelGameObject.SetActive(false);
+        foreach (Button button in new[] { dialog.nextButton, dialog.retryButton, dialog.menuButton, dialog.closeDialogButton })
+            button.transform.SetParent(dialog.innerPanelGameObject.transform);
+        dialog.closeDialogButton.name = "CloseButton";
+        YesOrNoDialogManagerScript question = Make<YesOrNoDialogManagerScript>("YesOrNoDialog");
+        question.yesButton.transform.SetParent(question.innerPanelGameObject.transform);
+        question.noButton.transform.SetParent(question.innerPanelGameObject.transform);
+        return (dialog, question);
+    }
+
     public static void Frame() => Host.Step(1f / 60f);
 
     public static T Copy<T>(T prefab, float x = 0f, float y = 0f) where T : UnityEngine.Object =>
