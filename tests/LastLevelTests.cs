@@ -168,10 +168,14 @@ public class LastLevelTests : SceneTest
         spawner.spawnPlaces = player.stepTransforms.Select(step => new GameObject("Place").transform).ToArray();
         for (int i = 0; i < 3; i++)
             spawner.spawnPlaces[i].position = new Vector3(10f, player.stepTransforms[i].position.y);
-        for (int frame = 0; frame < 240 && Object.FindObjectsOfType<LastLevelStoneWithDamageScript>().Length < 3; frame++)
+        System.Collections.Generic.Dictionary<LastLevelStoneWithDamageScript, float> thrown = new System.Collections.Generic.Dictionary<LastLevelStoneWithDamageScript, float>();
+        for (int frame = 0; frame < 240 && thrown.Count < 2; frame++)
+        {
             Frame();
-        float[] lines = Object.FindObjectsOfType<LastLevelStoneWithDamageScript>().Skip(1).Select(s => s.transform.position.y).ToArray();
-        Assert.Equal(2, lines.Distinct().Count());
+            foreach (LastLevelStoneWithDamageScript stone in Object.FindObjectsOfType<LastLevelStoneWithDamageScript>().Where(s => s.gameObject != moving))
+                thrown.TryAdd(stone, stone.transform.position.y);
+        }
+        Assert.Equal(2, thrown.Values.Distinct().Count());
 
         Host.Run(8f);
         Assert.True(player.healthBarSpriteGameObject.transform.localScale.x < 1f);

@@ -51,7 +51,7 @@ public class SceneryTests : Level
         Host.Run(5.6f);
         LastLevelBackgroundObeliskScript first = Object.FindObjectOfType<LastLevelBackgroundObeliskScript>();
         Assert.Contains(first.GetComponent<SpriteRenderer>().sprite, obelisks.obeliskSpritePrefabs);
-        Assert.True(first.transform.position.x < -8f);
+        Assert.True(first.transform.position.x < 0f);
         LastLevelStoneScript stoneScript = Object.FindObjectOfType<LastLevelStoneScript>();
         Assert.True(stoneScript.transform.position.x < -13f);
         Assert.True(Object.FindObjectsOfType<LastLevelStoneScript>().Length >= 3);

@@ -13,6 +13,7 @@ public abstract class SceneTest
     protected SceneTest(string sceneName = "FirstMenuLevel")
     {
         Host.Reset(sceneName);
+        UnityEngine.Random.InitState(0);
         GameManagerScript.gameIsPause = false;
         GameManagerScript.targetGameObject = null;
         GameManagerScript.isInIranTimeZone = false;
