@@ -84,4 +84,28 @@ public class MenuTests : SceneTest
         Assert.Same(menu.backgroundMusicButtonSpritePrefab, menu.backgroundMusicSettingButton.image.sprite);
         Assert.Equal(0.2f, music.volume);
     }
+
+    [Fact]
+    public void Job04_AboutPanel()
+    {
+        Host.Click(menu.informationButton);
+        Frame();
+        Host.Click(FirstMenuLevel.buttons["Site"]);
+        Assert.Equal("http://studio.example", Host.openedURL);
+        Assert.True(menu.informationPanelGameObject.activeSelf);
+        Host.Click(FirstMenuLevel.buttons["TouchElsewhere"]);
+        Assert.False(menu.informationPanelGameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Job14_KeepAwake()
+    {
+        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        WakeLockScript wakeLock = Object.FindObjectOfType<WakeLockScript>();
+        Host.Click(menu.playButton);
+        Frame();
+        Assert.Equal("WorldSelectLevel", SceneManager.GetActiveScene().name);
+        Assert.True(wakeLock);
+        Assert.False(menu);
+    }
 }
