@@ -303,6 +303,7 @@ namespace UnityEngine
         }
 
         public Vector3 right => rotation * Vector3.right;
+        public bool IsChildOf(Transform other) => this == other || parentTransform != null && parentTransform.IsChildOf(other);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
 
