@@ -36,6 +36,7 @@ public class LastLevelTests : SceneTest
         ufo.waveExplosionScript = Make<LastLevelUFOWaveExplosionScript>("WaveExplosion");
         ufo.bombGameObjectPrefab = BombPrefab();
 
+        Make<LastLevelUFOEyeScript>("UFOEye").playerTransform = player.transform;
         (dialog, _) = Dialogs();
         manager = Make<LastLevelGameManager>("LastLevelGameManager");
         manager.scoreDialogScript = dialog;
@@ -60,6 +61,7 @@ public class LastLevelTests : SceneTest
     {
         Assert.Equal(-9.34f, player.transform.position.x, 2);
         Assert.Equal(10.77f, ufo.transform.position.x, 2);
+        Assert.NotEqual(Quaternion.identity, Object.FindObjectOfType<LastLevelUFOEyeScript>().transform.rotation);
         Host.Press(KeyCode.W);
         Host.Run(0.5f);
         Assert.Equal(0f, player.transform.position.y, 0);

@@ -22,6 +22,7 @@ public class ObeliskTests : Level
         Assert.True(player.isJobForObelisk);
         Frame();
         Assert.False(enemy);
+        Assert.Empty(Object.FindObjectsOfType<CoinScript>());
         player.IsOutOfLevel();
         Assert.True(score.forwardGroundAnimator.GetBool("ZoomIn"));
         forwardGround.SendZoomInComplateMessage();

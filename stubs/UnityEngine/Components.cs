@@ -79,10 +79,9 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         Vector3[] positions = new Vector3[2];
-        public float startWidth, endWidth;
+        float startWidth, endWidth;
         internal override void AfterCopy() { positions = (Vector3[])positions.Clone(); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public Vector3 GetPosition(int index) => positions[index];
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
 

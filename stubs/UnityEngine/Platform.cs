@@ -5,9 +5,9 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public enum KeyCode { Space, Escape, W, S, Return }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android }
+    public enum KeyCode { Space, Escape, W, S }
+    public enum TouchPhase { Began, Ended }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public struct Touch
     {
@@ -69,7 +69,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
