@@ -92,10 +92,10 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
-        internal virtual Vector2 Min => transform.position;
-        internal virtual Vector2 Max => transform.position;
+        internal abstract Vector2 Min { get; }
+        internal abstract Vector2 Max { get; }
     }
 
     // An axis-aligned box around the transform, scaled.
