@@ -54,7 +54,7 @@ public class ElectricMagic : MonoBehaviour {
 		RaycastHit2D[] hits = Physics2D.RaycastAll (transform.position, (targetPosition - transform.position).normalized, Vector2.Distance(transform.position, targetPosition) + .1f);
 
 		for (int i = 0; i < hits.Length; i++) {
-			if (hits [i].collider.tag == "Enemy" || hits [i].collider.tag == "DogEnemy") {
+			if (hits [i].collider.tag == "Enemy" || hits [i].collider.tag == "DogEnemy" || hits [i].collider.tag == "Mofti") {
 				hits [i].collider.gameObject.SendMessage ("HitToElectricMagic");
 			}
 		}

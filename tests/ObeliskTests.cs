@@ -191,8 +191,14 @@ public class ObeliskTests : Level
         Host.Run(0.1f);
         Assert.False(mofti);
 
-        MoftiScript electrified = Mofti(new Level(2, 1));
-        electrified.SendMessage("HitToElectricMagic");
+        Level beamLevel = new Level(2, 1);
+        MoftiScript electrified = Mofti(beamLevel);
+        beamLevel.magic.SetActiveCurMagic(MagicSystem.MagicsEnum.Electric);
+        Host.Tap(electrified.gameObject);
+        Frame();
+        beamLevel.playerSprite.GetComponent<PlayerSpriteAnimationEvents>().SendElectricMagicMessage();
+        Frame();
+        Frame();
         Assert.Same(electrified.electricStateSpritePrefab, electrified.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite);
         Host.Run(0.5f);
         Assert.True(electrified);
