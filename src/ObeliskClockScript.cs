@@ -31,7 +31,7 @@ public class ObeliskClockScript : MonoBehaviour {
                 }
             }
             else if (GameManagerScript.playerScript.isOnObeliskLevel) {
-                if (GameManagerScript.obeliskScript.curHealth == GameManagerScript.obeliskScript.maxHealth / 2) {
+                if (GameManagerScript.scoreManagerScript.curObeliskStep == 0 && GameManagerScript.obeliskScript.curHealth == GameManagerScript.obeliskScript.maxHealth / 2) {
                     GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.SetActive(false);
                     GameManagerScript.scoreManagerScript.SendMessage("ObeliskGoSmallBreaked");
                 }

@@ -112,6 +112,23 @@ public class ObeliskTests : Level
         Assert.True(again.playerSprite.GetBool("JumpOut"));
     }
 
+    [Fact]
+    public void Job27_UntouchedObeliskInTheSecondStageReplaysTheWave()
+    {
+        GoToObelisk();
+        for (int hit = 0; hit < 5; hit++)
+            obelisk.HitToBullet();
+        Host.Run(10.6f);
+        BackToMainLevel();
+        GoToObelisk();
+        Host.Run(10.6f);
+        Assert.Equal(5, score.curScore);
+        Assert.Equal(obelisk.maxHealth / 2, obelisk.curHealth);
+        BackToMainLevel();
+        score.AddScore(5);
+        Assert.False(score.enemySpawner.activeSelf);
+    }
+
     MoftiScript Mofti(Level level)
     {
         GameObject moftiGameObject = WithChild("Mofti", typeof(Animator), typeof(SpriteRenderer), typeof(MoftiSpriteAnimationEvents));
