@@ -197,6 +197,8 @@ public class MagicSystem : MonoBehaviour
         // current magic stays flagged.
         if (canSetMagic)
         {
+            CancelInvoke();
+
             //Set every magic in false
             for (int i = 0; i < System.Enum.GetValues(typeof(MagicsEnum)).Length; i++)
             {
@@ -223,9 +225,7 @@ public class MagicSystem : MonoBehaviour
                     //Set in magic in false after reload time
                     Invoke("SetActiveCurMagicToNoting", electricMagicReloadTime);
 
-                    // Emptying the meter restarts charging from the next Update. Earlier scheduled
-                    // resets are not cancelled, so any pending one still returns the state to
-                    // Noting when it fires.
+                    // Emptying the meter restarts charging from the next Update.
                     curElectricMagicReloadAmount = 0;
                     break;
 

@@ -242,9 +242,14 @@ public class LevelTests : Level
         Assert.True(magic.CheckHasScoreForMagic(MagicSystem.MagicsEnum.Ice));
         Assert.False(magic.CheckHasScoreForMagic(MagicSystem.MagicsEnum.TimeBomb));
         magic.SetActiveCurMagic(MagicSystem.MagicsEnum.Ice);
+        Host.Run(3f);
         magic.SetActiveCurMagic(MagicSystem.MagicsEnum.Tornado);
         Assert.Equal(MagicSystem.MagicsEnum.Tornado, magic.GetActiveCurMagic());
         Assert.Equal(0, score.GetCurrentCoin());
+        Host.Run(4.9f);
+        Assert.Equal(MagicSystem.MagicsEnum.Tornado, magic.GetActiveCurMagic());
+        Host.Run(0.2f);
+        Assert.Equal(MagicSystem.MagicsEnum.Noting, magic.GetActiveCurMagic());
     }
 
     [Fact]
