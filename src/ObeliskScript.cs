@@ -30,9 +30,10 @@ public class ObeliskScript : MonoBehaviour {
     }
 
     public void HitToBullet () {
-        if (GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.activeSelf) {
-            curHealth--;
+        if (!GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.activeSelf) {
+            return;
         }
+        curHealth--;
         
         if (curHealth == maxHealth / 2) {
             if (!PlayerPrefsManager.GetSFXIsMute()) {

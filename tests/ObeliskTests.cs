@@ -93,8 +93,10 @@ public class ObeliskTests : Level
             obelisk.HitToBullet();
         Assert.Same(obelisk.obeliskSmallBreakedSprite, obelisk.obeliskSpriteGameObject.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(0, score.curObeliskStep);
+        obelisk.GetComponent<AudioSource>().Stop();
         obelisk.HitToBullet();
         Assert.Equal(5, obelisk.curHealth);
+        Assert.False(obelisk.GetComponent<AudioSource>().isPlaying);
         Host.Run(10.6f);
         Assert.Equal(1, score.curObeliskStep);
         Assert.False(clock.handGameObject.activeSelf);
