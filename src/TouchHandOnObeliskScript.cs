@@ -16,7 +16,7 @@ public class TouchHandOnObeliskScript : MonoBehaviour
         {
             spriteRendererComponent.color = new Color(0, 0, 0, 0);
         }
-        else if ((GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.activeSelf || (GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.activeSelf && GameManagerScript.scoreManagerScript.curObeliskStep != 2)))
+        else if (GameManagerScript.uiManager.obeliskBloodBarPanelGameObject.activeSelf && GameManagerScript.scoreManagerScript.curObeliskStep != 2)
         {
             if (spriteRendererComponent.color.a < 1)
             {

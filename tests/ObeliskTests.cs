@@ -115,6 +115,18 @@ public class ObeliskTests : Level
     }
 
     [Fact]
+    public void Job27_TouchHandShowsWhileTheObeliskCanBeShot()
+    {
+        SpriteRenderer hand = Make<TouchHandOnObeliskScript>("TouchHand", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+        GoToObelisk();
+        Assert.Equal(1f, hand.color.a);
+        score.curObeliskStep = 2;
+        Frame();
+        Frame();
+        Assert.Equal(0f, hand.color.a);
+    }
+
+    [Fact]
     public void Job27_UntouchedObeliskInTheSecondStageReplaysTheWave()
     {
         GoToObelisk();
