@@ -15,7 +15,7 @@ public class IceMagicEffectScript : MonoBehaviour
     {
         magicSystem = FindObjectOfType<MagicSystem>();
         spriteRendererComponent = GetComponent<SpriteRenderer>();
-        spriteRendererComponent2 = GetComponentInChildren<SpriteRenderer>();
+        spriteRendererComponent2 = transform.GetChild(0).GetComponent<SpriteRenderer>();
 
         audioSourceComponent = GetComponent<AudioSource>();
 

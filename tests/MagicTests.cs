@@ -25,24 +25,32 @@ public class MagicTests : Level
     [Fact]
     public void Job22_IceMagic()
     {
-        IceMagicEffectScript ice = Make<IceMagicEffectScript>("IceOverlay", typeof(SpriteRenderer), typeof(AudioSource));
+        GameObject iceGameObject = WithChild("IceOverlay", typeof(SpriteRenderer));
+        iceGameObject.AddComponent<SpriteRenderer>();
+        iceGameObject.AddComponent<AudioSource>();
+        IceMagicEffectScript ice = iceGameObject.AddComponent<IceMagicEffectScript>();
         BoomrangScript boomerang = Boomerang(0f, 5f, 10f);
         Frame();
         SpriteRenderer overlay = ice.GetComponent<SpriteRenderer>();
+        SpriteRenderer childOverlay = ice.transform.GetChild(0).GetComponent<SpriteRenderer>();
         Assert.False(overlay.enabled);
+        Assert.False(childOverlay.enabled);
 
         magic.SetActiveCurMagic(MagicSystem.MagicsEnum.Ice);
         Frame();
         Assert.True(overlay.enabled);
+        Assert.True(childOverlay.enabled);
         Assert.True(ice.GetComponent<AudioSource>().isPlaying);
         float x = boomerang.transform.position.x;
         Host.Run(1f);
         Assert.Equal(-5f, boomerang.transform.position.x - x, 1);
         Assert.Equal(boomerang.iceModeColor, boomerang.GetComponent<SpriteRenderer>().color);
         Assert.Equal(1f - magic.curIceMagicReloadAmount, overlay.color.a, 2);
+        Assert.Equal(overlay.color.a, childOverlay.color.a);
 
         Host.Run(4.1f);
         Assert.False(overlay.enabled);
+        Assert.False(childOverlay.enabled);
         x = boomerang.transform.position.x;
         Host.Run(1f);
         Assert.Equal(-10f, boomerang.transform.position.x - x, 1);
