@@ -1,6 +1,6 @@
 /*
  * Flies along its own right direction at 40 units per second for at most 3 seconds. Each frame it
- * casts a ray of length 1 from its previous position along its movement. On hitting an object
+ * casts a ray from its previous position over the distance it moved. On hitting an object
  * tagged LastLevelUFOGameObject it sends that object HitToBullet and destroys itself.
  */
 using UnityEngine;
@@ -24,7 +24,7 @@ public class LastLevelPlayerBullet : MonoBehaviour
         transform.position += transform.right * Time.deltaTime * 40;
 
         //Check hit
-        RaycastHit2D[] hits = Physics2D.RaycastAll(lastPosition, (transform.position- lastPosition).normalized, 1);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(lastPosition, (transform.position- lastPosition).normalized, Vector3.Distance(lastPosition, transform.position));
         if(hits.Length > 0)
         {
             for (int i = 0; i < hits.Length; i++)
@@ -33,6 +33,7 @@ public class LastLevelPlayerBullet : MonoBehaviour
                 {
                     hits[i].collider.SendMessage("HitToBullet");
                     Destroy(gameObject);
+                    break;
                 }
             }
         }
