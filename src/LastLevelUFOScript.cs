@@ -110,6 +110,10 @@ public class LastLevelUFOScript : MonoBehaviour {
 
 	public void HitToBullet () {
 
+		if (curHealth <= 0) {
+			return;
+		}
+
 		ShockWithColor ();
 
 		curHealth -= 1;
