@@ -94,6 +94,8 @@ public class ScoreDialogScript : MonoBehaviour
             }
             nextButton.onClick.RemoveAllListeners();
             retryButton.onClick.RemoveAllListeners();
+            menuButton.onClick.RemoveAllListeners();
+            closeDialogButton.onClick.RemoveAllListeners();
             nextButton.image.sprite = retryButtonSpritePrefab;
             retryButton.gameObject.SetActive(false);
             innerPanelGameObject.transform.GetChild(0).gameObject.GetComponent<Image>().sprite = pauseDiloagSpritePrefab;
