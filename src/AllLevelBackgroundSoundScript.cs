@@ -32,6 +32,7 @@ public class AllLevelBackgroundSoundScript : MonoBehaviour
     {
         if (FindObjectsOfType<AllLevelBackgroundSoundScript>().Length > 1)
         {
+            enabled = false;
             Destroy(gameObject);
             return;
         }
