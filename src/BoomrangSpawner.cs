@@ -54,7 +54,7 @@ public class BoomrangSpawner : MonoBehaviour
                 bool spawnPositionIsBottom = Random.Range(0f, 2f) <= 1f ? true : false;
 
                 Vector3 spawnPositionVector3 = (spawnPositionIsBottom) ? bottomSpawnTransform.position : topSpawnTransform.position;
-                BoomrangScript tempBoomrangScript = (BoomrangScript)Instantiate(boomrangGameObjectPrefabScript, spawnPositionVector3, Quaternion.identity);
+                BoomrangScript tempBoomrangScript = Instantiate(boomrangGameObjectPrefabScript, spawnPositionVector3, Quaternion.identity);
                 tempBoomrangScript.nextYPosition = (spawnPositionIsBottom) ? topSpawnTransform.position.y : bottomSpawnTransform.position.y;
                 tempBoomrangScript.moveSpeed = moveSpeed;
 

@@ -14,7 +14,7 @@ public class LastLevelObeliskSpawnerScript : MonoBehaviour {
 
 		int randomIndex = Random.Range (0, obeliskSpritePrefabs.Length);
 
-		GameObject newObeliskGameObject = (GameObject)Instantiate (obeliskGameObject, transform.position, Quaternion.identity);
+		GameObject newObeliskGameObject = Instantiate (obeliskGameObject, transform.position, Quaternion.identity);
 
 		SpriteRenderer newObeliskSpriteRenderer = newObeliskGameObject.GetComponent<SpriteRenderer>();
 		newObeliskSpriteRenderer.sprite = obeliskSpritePrefabs [randomIndex];

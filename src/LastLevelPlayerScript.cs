@@ -98,7 +98,7 @@ public class LastLevelPlayerScript : MonoBehaviour {
 
 					isInShootSprite = true;
 					curReturnToIdleSpriteTime = 0;
-					GameObject bulletGameObject = (GameObject)Instantiate(bulletGameObjectPrefab, firePlaceTransform.position, Quaternion.identity);
+					GameObject bulletGameObject = Instantiate(bulletGameObjectPrefab, firePlaceTransform.position, Quaternion.identity);
 					float angle = Mathf.Atan2(target.y - bulletGameObject.transform.position.y, target.x - bulletGameObject.transform.position.x) * Mathf.Rad2Deg;
 					bulletGameObject.transform.rotation = Quaternion.Euler(0, 0, angle);
 

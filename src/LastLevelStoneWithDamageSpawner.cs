@@ -28,7 +28,7 @@ public class LastLevelStoneWithDamageSpawner : MonoBehaviour {
 
 		if (spawnCurTime [firstIndex] >= spawnTime [firstIndex] && !mustEndFirstIndexTime) {
 			spawnCurTime [firstIndex] = 0f;
-			GameObject stoneGameObject = (GameObject)Instantiate (stoneGameObjectPrefab, spawnPlaces [firstIndex].position, Quaternion.identity);
+			Instantiate (stoneGameObjectPrefab, spawnPlaces [firstIndex].position, Quaternion.identity);
 
 			mustEndFirstIndexTime = true;
 		} else {
@@ -37,7 +37,7 @@ public class LastLevelStoneWithDamageSpawner : MonoBehaviour {
 
 		if (spawnCurTime [secondIndex] >= spawnTime [secondIndex] && !mustEndSecondIndexTime) {
 			spawnCurTime [secondIndex] = 0f;
- 			GameObject stoneGameObject = (GameObject)Instantiate (stoneGameObjectPrefab, spawnPlaces [secondIndex].position, Quaternion.identity);
+ 			Instantiate (stoneGameObjectPrefab, spawnPlaces [secondIndex].position, Quaternion.identity);
 
 			mustEndSecondIndexTime = true;
 		} else {

@@ -229,7 +229,7 @@ public class LastLevelUFOScript : MonoBehaviour {
 			curSpawnBombTime = 0f;
 			spawnBombTime = Random.Range (minSpawnBombTimeInState2, maxSpawnBombTimeInState2);
 
-			GameObject bombGameObject = (GameObject)Instantiate (bombGameObjectPrefab, bombSpawnTransform.position, bombSpawnTransform.rotation);
+			Instantiate (bombGameObjectPrefab, bombSpawnTransform.position, bombSpawnTransform.rotation);
 		}
 
 	}
@@ -244,7 +244,7 @@ public class LastLevelUFOScript : MonoBehaviour {
 			curSpawnBombTime = 0f;
 			spawnBombTime = Random.Range (minSpawnBombTimeInState3, maxSpawnBombTimeInState3);
 
-			GameObject bombGameObject = (GameObject)Instantiate (bombGameObjectPrefab, bombSpawnTransform.position, bombSpawnTransform.rotation);
+			Instantiate (bombGameObjectPrefab, bombSpawnTransform.position, bombSpawnTransform.rotation);
 		}
 
 	}

@@ -15,7 +15,7 @@ public class LastLevelUFOWaveExplosionScript : MonoBehaviour {
 		for (int i = 0; i < 6; i++) {
 			int randomIndex = Random.Range (0, explosionTransforms.Length);
 
-			GameObject exposion = (GameObject)Instantiate (explosionGameObjectPrefab, explosionTransforms[randomIndex].position, Quaternion.identity);
+			Instantiate (explosionGameObjectPrefab, explosionTransforms[randomIndex].position, Quaternion.identity);
 
 			yield return new WaitForSeconds (.1f);
 		}

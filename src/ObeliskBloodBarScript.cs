@@ -13,6 +13,6 @@ public class ObeliskBloodBarScript : MonoBehaviour
 
     private void Update()
     {
-        bloodBarMaskRecTransform.sizeDelta = new Vector2((float)GameManagerScript.obeliskScript.curHealth / (float)GameManagerScript.obeliskScript.maxHealth * maxBloodBarWidth, bloodBarMaskRecTransform.sizeDelta.y);
+        bloodBarMaskRecTransform.sizeDelta = new Vector2((float)GameManagerScript.obeliskScript.curHealth / GameManagerScript.obeliskScript.maxHealth * maxBloodBarWidth, bloodBarMaskRecTransform.sizeDelta.y);
     }
 }
