@@ -6,7 +6,7 @@ public class IceMagicEffectScript : MonoBehaviour
     private MagicSystem magicSystem;
 
     private SpriteRenderer spriteRendererComponent;
-    private SpriteRenderer spriteRendererComponent2;
+    private SpriteRenderer childSpriteRendererComponent;
 
     private AudioSource audioSourceComponent;
 
@@ -15,12 +15,12 @@ public class IceMagicEffectScript : MonoBehaviour
     {
         magicSystem = FindObjectOfType<MagicSystem>();
         spriteRendererComponent = GetComponent<SpriteRenderer>();
-        spriteRendererComponent2 = transform.GetChild(0).GetComponent<SpriteRenderer>();
+        childSpriteRendererComponent = transform.GetChild(0).GetComponent<SpriteRenderer>();
 
         audioSourceComponent = GetComponent<AudioSource>();
 
         spriteRendererComponent.enabled = false;
-        spriteRendererComponent2.enabled = false;
+        childSpriteRendererComponent.enabled = false;
         magicStarted = false;
     }
 
@@ -36,18 +36,18 @@ public class IceMagicEffectScript : MonoBehaviour
             if (!spriteRendererComponent.enabled)
             {
                 spriteRendererComponent.enabled = true;
-                spriteRendererComponent2.enabled = true;
+                childSpriteRendererComponent.enabled = true;
 
                 if (!PlayerPrefsManager.GetSFXIsMute() && audioSourceComponent != null)
                     audioSourceComponent.Play();
             }
 
-            spriteRendererComponent2.color = spriteRendererComponent.color = new Color(spriteRendererComponent.color.r, spriteRendererComponent.color.g, spriteRendererComponent.color.b, 1 - magicSystem.curIceMagicReloadAmount);
+            childSpriteRendererComponent.color = spriteRendererComponent.color = new Color(spriteRendererComponent.color.r, spriteRendererComponent.color.g, spriteRendererComponent.color.b, 1 - magicSystem.curIceMagicReloadAmount);
         }
         else if (magicSystem.curIceMagicReloadAmount >= 1f)
         {
             spriteRendererComponent.enabled = false;
-            spriteRendererComponent2.enabled = false;
+            childSpriteRendererComponent.enabled = false;
             magicStarted = false;
         }
     }
